@@ -132,7 +132,7 @@ namespace DoodlyDoo
                             if (txt == "p")
                             {
                                 string p1 = array[1], p2 = array[2];
-                                int i1 = Convert.ToInt32(p1), i2 = Convert.ToInt32(p2);
+                                double i1 = Convert.ToDouble(p1), i2 = Convert.ToDouble(p2);
 
                                 Point p = new Point();
                                 p.X = i1;

@@ -596,6 +596,10 @@ namespace DoodlyDoo
                 try
                 {
                     app.Filename = Filename.Text.Trim().ToLower();
+                    if (!app.Filename.EndsWith(".txt"))
+                    {
+                        app.Filename += ".txt";
+                    }
                     string Path = app.Filename;
                     using (IsolatedStorageFile IStorage = IsolatedStorageFile.GetUserStoreForApplication())
                     {
