@@ -179,6 +179,7 @@ namespace DoodlyDoo
             grdMenu.Visibility = Visibility.Collapsed;
             grdSaveNew.Visibility = Visibility.Collapsed;
             grdSave.Visibility = Visibility.Collapsed;
+            btnPause.Visibility = Visibility.Visible;
 
             try
             {
@@ -207,6 +208,11 @@ namespace DoodlyDoo
                     Color changeColor = this.objectPointListCollection[i].currentColor;
                     int brushsize = this.objectPointListCollection[i].currentBrushSize;
                     Color changeBgColor = this.objectPointListCollection[i].currentBgColor;
+
+                    if (doodleIsPaused)
+                    {
+                        eventStopThread.WaitOne();
+                    }
 
                     Thread.Sleep(30);
 
@@ -242,6 +248,7 @@ namespace DoodlyDoo
             base.Dispatcher.BeginInvoke(delegate()
             {
                 this.ContentPanelCanvas.IsHitTestVisible = true;
+                this.btnPause.Visibility = Visibility.Collapsed;
 
             });
         }
