@@ -183,7 +183,8 @@ namespace DoodlyDoo
 
             try
             {
-                ThreadStart time = delegate { this.DoodlyDoo(); };
+                List<PointsList> playList = new List<PointsList>(this.objectPointListCollection);
+                ThreadStart time = delegate { this.DoodlyDoo(playList); };
                 doodlyDooThread = new Thread(time);
                 doodlyDooThread.Start();
             }
@@ -195,19 +196,19 @@ namespace DoodlyDoo
 
         }
 
-        public void DoodlyDoo()
+        public void DoodlyDoo(List<PointsList> playList)
         {
-            for (int i = 0; i < this.objectPointListCollection.Count; i++)
+            for (int i = 0; i < playList.Count; i++)
             {
 
-                for (int j = 0; j < this.objectPointListCollection[i].pointsListCollection.Count - 1; j++)
+                for (int j = 0; j < playList[i].pointsListCollection.Count - 1; j++)
                 {
 
-                    Point loopStartPoint = this.objectPointListCollection[i].pointsListCollection[j];
-                    Point loopEndPoint = this.objectPointListCollection[i].pointsListCollection[j + 1];
-                    Color changeColor = this.objectPointListCollection[i].currentColor;
-                    int brushsize = this.objectPointListCollection[i].currentBrushSize;
-                    Color changeBgColor = this.objectPointListCollection[i].currentBgColor;
+                    Point loopStartPoint = playList[i].pointsListCollection[j];
+                    Point loopEndPoint = playList[i].pointsListCollection[j + 1];
+                    Color changeColor = playList[i].currentColor;
+                    int brushsize = playList[i].currentBrushSize;
+                    Color changeBgColor = playList[i].currentBgColor;
 
                     if (doodleIsPaused)
                     {
@@ -651,7 +652,11 @@ namespace DoodlyDoo
                         
                     }
                 }
-                catch { }
+                catch (Exception exc)
+                {
+                    MessageBox.Show(exc.Message);
+                    return;
+                }
 
                 
             }
