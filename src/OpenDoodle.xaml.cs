@@ -163,7 +163,7 @@ namespace DoodlyDoo
 
                 }
 
-                NavigationService.Navigate(new Uri("/WindowsPhone/MainPage.xaml", UriKind.Relative));
+                NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
 
             }
 
