@@ -130,8 +130,6 @@ namespace DoodlyDoo
 
                 Line l = new Line { X1 = currentPoint.X, Y1 = currentPoint.Y, X2 = oldPoint.X, Y2 = oldPoint.Y };
 
-                ColorPicker picker = new ColorPicker();
-
                 l.Stroke = new SolidColorBrush(pencilNewColor);
                 l.StrokeThickness = iBrushSize;
                 
@@ -217,7 +215,7 @@ namespace DoodlyDoo
 
                     Thread.Sleep(30);
 
-                    base.Dispatcher.BeginInvoke(delegate()
+                    this.Dispatcher.BeginInvoke(delegate()
                     {
 
                         this.btnplay.IsEnabled = false;
@@ -227,8 +225,6 @@ namespace DoodlyDoo
                         this.btnTechSupport.IsEnabled = false;
 
                         Line l = new Line { X1 = loopStartPoint.X, Y1 = loopStartPoint.Y, X2 = loopEndPoint.X, Y2 = loopEndPoint.Y };
-
-                        ColorPicker picker = new ColorPicker();
 
                         l.Stroke = new SolidColorBrush(changeColor);
                         l.StrokeThickness = brushsize;
@@ -246,7 +242,7 @@ namespace DoodlyDoo
                 }
             }
 
-            base.Dispatcher.BeginInvoke(delegate()
+            this.Dispatcher.BeginInvoke(delegate()
             {
                 this.ContentPanelCanvas.IsHitTestVisible = true;
                 this.btnPause.Visibility = Visibility.Collapsed;
@@ -608,7 +604,6 @@ namespace DoodlyDoo
                     {
                         app.Filename += ".txt";
                     }
-                    string Path = app.Filename;
                     using (IsolatedStorageFile IStorage = IsolatedStorageFile.GetUserStoreForApplication())
                     {
                         List<PointsList> listObjCollection = (List<PointsList>)app.Content;
@@ -616,14 +611,10 @@ namespace DoodlyDoo
 
                         StreamWriter writeFile = new StreamWriter(new IsolatedStorageFileStream(app.Filename, FileMode.Create, FileAccess.ReadWrite, IStorage));
 
-                        int count = 0;
-
                         foreach (PointsList pList in listObjCollection)
                         {
-                            PointsList cLdata = pList;
-                            
-                            Color choosenColor = cLdata.currentColor;
-                            int choosenBrushsize = cLdata.currentBrushSize;
+                            Color choosenColor = pList.currentColor;
+                            int choosenBrushsize = pList.currentBrushSize;
                             
 
                             string el1 = "b " + choosenBgcolor;
@@ -635,15 +626,13 @@ namespace DoodlyDoo
                             writeFile.WriteLine(el2);
                             
 
-                            foreach (Point p in cLdata.pointsListCollection)
+                            foreach (Point p in pList.pointsListCollection)
                             {
-                                Point pPoints = p;
-                                string xval = pPoints.X.ToString();
-                                string yval = pPoints.Y.ToString();
+                                string xval = p.X.ToString();
+                                string yval = p.Y.ToString();
                                 string writedata = "p " + xval + " " + yval;
                                 writeFile.WriteLine(writedata);
                             }
-                            count++;
                             writeFile.WriteLine("LINE_BREAK");
                             
                         }
