@@ -182,8 +182,8 @@ namespace DoodlyDoo
             try
             {
                 List<PointsList> playList = new List<PointsList>(this.objectPointListCollection);
-                ThreadStart time = delegate { this.DoodlyDoo(playList); };
-                doodlyDooThread = new Thread(time);
+                ThreadStart replay = delegate { this.DoodlyDoo(playList); };
+                doodlyDooThread = new Thread(replay);
                 doodlyDooThread.Start();
             }
             catch (Exception e)
@@ -617,13 +617,13 @@ namespace DoodlyDoo
                             int choosenBrushsize = pList.currentBrushSize;
                             
 
-                            string el1 = "b " + choosenBgcolor;
-                            string el2 = "c " + choosenColor;
-                            string el3 = "w " + choosenBrushsize;
+                            string bgLine = "b " + choosenBgcolor;
+                            string colorLine = "c " + choosenColor;
+                            string widthLine = "w " + choosenBrushsize;
 
-                            writeFile.WriteLine(el1);
-                            writeFile.WriteLine(el3);
-                            writeFile.WriteLine(el2);
+                            writeFile.WriteLine(bgLine);
+                            writeFile.WriteLine(widthLine);
+                            writeFile.WriteLine(colorLine);
                             
 
                             foreach (Point p in pList.pointsListCollection)

@@ -94,7 +94,7 @@ namespace DoodlyDoo
 
                 using (StreamReader reader = new StreamReader(stream))
                 {
-                    string ddreader;
+                    string line;
                     List<PointsList> lstObjColl = new List<PointsList>();
 
                     PointsList ptlist = new PointsList();
@@ -102,10 +102,10 @@ namespace DoodlyDoo
                     try
                     {
 
-                        while ((ddreader = reader.ReadLine()) != null)
+                        while ((line = reader.ReadLine()) != null)
                         {
                             string LINE_BREAK = "LINE_BREAK";
-                            string[] array = ddreader.Split(' ');
+                            string[] array = line.Split(' ');
                             string txt = array[0];
 
                             if (txt == "b")
@@ -132,15 +132,15 @@ namespace DoodlyDoo
                             if (txt == "p")
                             {
                                 string p1 = array[1], p2 = array[2];
-                                double i1 = Convert.ToDouble(p1), i2 = Convert.ToDouble(p2);
+                                double x = Convert.ToDouble(p1), y = Convert.ToDouble(p2);
 
                                 Point p = new Point();
-                                p.X = i1;
-                                p.Y = i2;
+                                p.X = x;
+                                p.Y = y;
                                 ptlist.AddToList(p);
                             }
 
-                            else if (ddreader == LINE_BREAK)
+                            else if (line == LINE_BREAK)
                             {
                                 lstObjColl.Add(ptlist);
 
