@@ -12,7 +12,6 @@ using System.Linq;
 using System.Windows.Threading;
 using System.Collections.Generic;
 using System.ComponentModel;
-using Coding4Fun.Phone.Controls;
 using System.Windows.Input;
 using System.Windows.Resources;
 
